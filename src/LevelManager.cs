@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members; it only makes a component available to attach.
+/// </summary>
+public class LevelManager : MonoBehaviour {
+
+}//Class..
