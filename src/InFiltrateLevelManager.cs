@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class SoliderPivots
 {
-    public Transform _Pivots;
+    public Transform[] _Pivots;
 }
 
 [System.Serializable]

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AnimationCallBack : MonoBehaviour
+{
+	public ShootFlameHandler GetShootFlameHandler()
+	{
+		return null;
+	}
+}//Class..

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BulletRayHandler : MonoBehaviour
+{
+	public void SetBulletActive(Vector3 pFrom)
+	{
+	}
+}//Class..

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CivilinAnimation : MonoBehaviour
+{
+	public void SetAnimationState(int pState)
+	{
+	}
+}//Class..

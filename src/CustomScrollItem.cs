@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CustomScrollItem : MonoBehaviour
+{
+	public void OnScrollValue(float pValue)
+	{
+	}
+}//Class..

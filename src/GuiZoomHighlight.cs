@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GuiZoomHighlight : MonoBehaviour
+{
+	public void SetZoom(bool pState)
+	{
+	}
+}//Class..

@@ -1,0 +1,9 @@
+public enum GunProperites
+{
+	Damage,
+	Stablity,
+	ZoomCapasity,
+	Reload,
+	Range,
+	ClipSize,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Rotation : MonoBehaviour
+{
+	public void SetActive(bool pState)
+	{
+	}
+}//Class..

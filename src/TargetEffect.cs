@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TargetEffect : MonoBehaviour
+{
+	public void SetTargetEffect(bool pState)
+	{
+	}
+}//Class..

@@ -1,0 +1,9 @@
+public enum eAnimatedStateType
+{
+	PTPreEnter,
+	PTPostEnter,
+	PTPostExit,
+	LSPreEnter,
+	LSPostEnter,
+	LSPostExit,
+}

@@ -1,0 +1,5 @@
+public enum eGUIOrientation
+{
+	Portrait,
+	LandScape,
+}

@@ -1,0 +1,6 @@
+public enum eGUI_ITEM_TYPE
+{
+	Button,
+	Toggle,
+	InputField,
+}

@@ -1,0 +1,6 @@
+public enum ePlayerAni
+{
+	Idele,
+	Reload,
+	shoot,
+}

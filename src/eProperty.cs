@@ -1,0 +1,6 @@
+public enum eProperty
+{
+	Position,
+	Rotation,
+	Scale,
+}

@@ -1,0 +1,9 @@
+public enum eProperty_UI
+{
+	Position,
+	Rotation,
+	Scale,
+	FillAmount,
+	color,
+	Alpha,
+}

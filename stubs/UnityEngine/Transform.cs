@@ -1,0 +1,153 @@
+// Stand-in for the Unity engine: Transform and RectTransform.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Transform : Component
+	{
+		internal Vector3 mLocalPosition;
+		internal Quaternion mLocalRotation = Quaternion.identity;
+		internal Vector3 mLocalScale = Vector3.one;
+		internal Transform mParent;
+		internal readonly List<Transform> mChildren = new List<Transform>();
+
+		internal void ReplaceWith(Transform pOther)
+		{
+			pOther.mLocalPosition = mLocalPosition;
+			pOther.mLocalRotation = mLocalRotation;
+			pOther.mLocalScale = mLocalScale;
+			pOther.mParent = mParent;
+			if (mParent != null) mParent.mChildren[mParent.mChildren.IndexOf(this)] = pOther;
+			pOther.mChildren.AddRange(mChildren);
+			foreach (Transform c in mChildren) c.mParent = pOther;
+		}
+
+		public Transform parent
+		{
+			get { return mParent; }
+			set { SetParent(value, true); }
+		}
+		public void SetParent(Transform pParent) { SetParent(pParent, true); }
+		public void SetParent(Transform pParent, bool pWorldPositionStays)
+		{
+			Vector3 lPos = position; Quaternion lRot = rotation; Vector3 lScale = lossyScale;
+			bool lWasActive = gameObject.activeInHierarchy;
+			if (mParent != null) mParent.mChildren.Remove(this);
+			mParent = pParent;
+			if (pParent != null) pParent.mChildren.Add(this);
+			if (pWorldPositionStays)
+			{
+				position = lPos; rotation = lRot;
+				Vector3 lParentScale = pParent != null ? pParent.lossyScale : Vector3.one;
+				mLocalScale = new Vector3(Div(lScale.x, lParentScale.x), Div(lScale.y, lParentScale.y), Div(lScale.z, lParentScale.z));
+			}
+			bool lIsActive = gameObject.activeInHierarchy;
+			if (lWasActive && !lIsActive) EngineHost.Deactivated(gameObject);
+			else if (!lWasActive && lIsActive) EngineHost.Wake(gameObject);
+		}
+		static float Div(float a, float b) { return b == 0 ? a : a / b; }
+
+		public Transform root { get { Transform t = this; while (t.mParent != null) t = t.mParent; return t; } }
+		public int childCount { get { return mChildren.Count; } }
+		public Transform GetChild(int pIndex) { return mChildren[pIndex]; }
+		public Transform Find(string pName)
+		{
+			Transform lCurrent = this;
+			foreach (string lPart in pName.Split('/'))
+			{
+				lCurrent = lCurrent.mChildren.Find(c => c.name == lPart);
+				if (lCurrent == null) return null;
+			}
+			return lCurrent;
+		}
+		public Transform FindChild(string pName) { return Find(pName); }
+		public int GetSiblingIndex() { return mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
+		public bool IsChildOf(Transform pParent) { for (Transform t = this; t != null; t = t.mParent) if (t == pParent) return true; return false; }
+
+		public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
+		public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
+		public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
+		public Vector3 localEulerAngles { get { return mLocalRotation.eulerAngles; } set { mLocalRotation = Quaternion.Euler(value); } }
+
+		public Vector3 position
+		{
+			get { return mParent == null ? mLocalPosition : mParent.TransformPoint(mLocalPosition); }
+			set { mLocalPosition = mParent == null ? value : mParent.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation
+		{
+			get { return mParent == null ? mLocalRotation : mParent.rotation * mLocalRotation; }
+			set { mLocalRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
+		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+
+		public Vector3 TransformPoint(Vector3 pPoint) { return position + rotation * Vector3.Scale(lossyScale, pPoint); }
+		public Vector3 InverseTransformPoint(Vector3 pPoint)
+		{
+			Vector3 l = Quaternion.Inverse(rotation) * (pPoint - position);
+			Vector3 s = lossyScale;
+			return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
+		}
+		public Vector3 TransformDirection(Vector3 pDir) { return rotation * pDir; }
+		public Vector3 InverseTransformDirection(Vector3 pDir) { return Quaternion.Inverse(rotation) * pDir; }
+
+		public void LookAt(Transform pTarget) { if (pTarget != null) LookAt(pTarget.position); }
+		public void LookAt(Vector3 pPoint)
+		{
+			Vector3 lDir = pPoint - position;
+			if (lDir.sqrMagnitude > 0) rotation = Quaternion.LookRotation(lDir);
+		}
+		public void Rotate(float x, float y, float z) { mLocalRotation = mLocalRotation * Quaternion.Euler(x, y, z); }
+		public void Rotate(Vector3 pEuler) { Rotate(pEuler.x, pEuler.y, pEuler.z); }
+		public void Translate(Vector3 pDelta) { position += rotation * pDelta; }
+	}
+
+	/// UI layout: anchoredPosition is the local x/y position; offsets follow from it, the size and the pivot.
+	public sealed class RectTransform : Transform
+	{
+		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
+		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
+		public Vector2 pivot = new Vector2(0.5f, 0.5f);
+		public Vector2 sizeDelta = new Vector2(100, 100);
+
+		public Vector2 anchoredPosition
+		{
+			get { return new Vector2(mLocalPosition.x, mLocalPosition.y); }
+			set { mLocalPosition.x = value.x; mLocalPosition.y = value.y; }
+		}
+		public Vector3 anchoredPosition3D { get { return mLocalPosition; } set { mLocalPosition = value; } }
+		public Vector2 offsetMin
+		{
+			get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
+			set
+			{
+				Vector2 lOffset = value - offsetMin;
+				sizeDelta -= lOffset;
+				anchoredPosition += Vector2.Scale(lOffset, Vector2.one - pivot);
+			}
+		}
+		public Vector2 offsetMax
+		{
+			get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
+			set
+			{
+				Vector2 lOffset = value - offsetMax;
+				sizeDelta += lOffset;
+				anchoredPosition += Vector2.Scale(lOffset, pivot);
+			}
+		}
+		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+	}
+
+	public struct Rect
+	{
+		public float x, y, width, height;
+		public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
+		public float xMin { get { return x; } }
+		public float xMax { get { return x + width; } }
+	}
+}
