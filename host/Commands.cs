@@ -71,12 +71,11 @@ public static class Commands
 		EngineHost.Step();
 	}
 
+	/// The mouse button held down over it, not released: a GUIButton reports a hover only while pressed.
 	static void Hover(string pName)
 	{
 		GameObject lTarget = Find(pName);
-		if (lTarget == null) return;
-		Input.mousePosition = ScreenPoint(lTarget);
-		EngineHost.Step();
+		if (lTarget != null) EngineHost.Mouse(true, ScreenPoint(lTarget));
 	}
 
 	/// Scene, active screen, every active text and button, then what the scene adds.

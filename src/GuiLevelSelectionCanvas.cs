@@ -87,6 +87,7 @@ using System.Collections.Generic;
         #region UNITY CALLBACKS :
         void Awake()
         {
+            InitPlayerPrefs();
             Init();
             if (PlayerPrefs.GetInt("EnvironmentSelected") == 1)
             {

@@ -119,6 +119,7 @@ namespace UnityEngine
 				sPendingScene = -1;
 				if (sPendingOp != null) { sPendingOp.progress = 1; sPendingOp.isDone = true; sPendingOp = null; }
 				LoadIndex(lIndex);
+				RunStarts();
 			}
 		}
 
