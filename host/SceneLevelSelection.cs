@@ -40,6 +40,7 @@ public static partial class Scenes
 		GameObject lView = Build.Ui("MapScrollView", c, typeof(ScrollRect));
 		((RectTransform)lView.transform).sizeDelta = new Vector2(1280, 720);
 		CustomScrollItem lBackground = Build.Ui("MapBackground", lView.transform, typeof(Image)).AddComponent<CustomScrollItem>();
+		Build.Set(lBackground, "_EndPos", new Vector2(-640, 0));
 		RectTransform lMaps = (RectTransform)Group("Maps", lView.transform);
 		lMaps.sizeDelta = new Vector2(2560, 720);
 		Bind("_Maps", lMaps);
