@@ -4,5 +4,6 @@ public static partial class Scenes
 {
 	public static void BrokenCity()
 	{
+		Gameplay("BrokenCity", 1, 28);
 	}
 }

@@ -4,5 +4,6 @@ public static partial class Scenes
 {
 	public static void IraqFlats()
 	{
+		Gameplay("IraqFlats", 29, 22);
 	}
 }

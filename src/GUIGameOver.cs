@@ -161,10 +161,6 @@ public class GUIGameOver : GUIItemsManager
                 PlayerPrefs.SetInt("EnvironmentSelected", 1);
             }
                 int unlocklevel = currentMission+1;
-            if (PlayerPrefs.GetInt("EnvironmentSelected")==1) {
-                unlocklevel += 28;
-            
-            }
             
             PlayerPrefs.SetInt("Level"+unlocklevel, 1);
 

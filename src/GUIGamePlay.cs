@@ -200,6 +200,7 @@ public class GUIGamePlay : GUIItemsManager
 				break;
 			
 			case "Pause":
+				if (_Handler._GUITutorial != null) _Handler._GUITutorial.SetTutorial(5);
 				_ScreenManager.LoadScreen ("GUIPauseCanvas");
 				break;
 			

@@ -309,6 +309,7 @@ public class PlayerAnimation : MonoBehaviour
             {
                 mfAimTime = 1f;
                 mbStartAimPos = false;
+                if (_Handler._GUITutorial != null) _Handler._GUITutorial.SetTutorial(mbIsAimIn ? 2 : 3);
                 if (mbIsAimIn)
                 {
                     _TargetAim.SetActive(true);

@@ -148,6 +148,7 @@ gObj = hit.collider.transform.gameObject;
 //checking for head shot
                 mbIsHeadShot = hit.collider.GetComponent<HitId>().GetHitPlace() == eHitPlace.Head ? true : false;
                 enemieskilled++;
+                if (_Handler._GUITutorial != null) _Handler._GUITutorial.SetTutorial(4);
 				// The shot that reaches the level's enemy total starts the slow-motion bullet
 				// effect.
 				if(enemieskilled >= _Handler._EventHandler.miTotalEnimesLevel)

@@ -202,6 +202,7 @@ namespace UnityEngine
 				Call(b, "Awake", null);
 			}
 			if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnEnable", null);
+			if (b is AudioSource s && s.playOnAwake && b.enabled && b.gameObject.activeInHierarchy) s.Play();
 		}
 
 		internal static void Wake(GameObject pRoot)

@@ -210,6 +210,7 @@ namespace UnityEngine
 		public static float Asin(float f) => MathF.Asin(f);
 		public static float Round(float f) => MathF.Round(f);
 		public static int FloorToInt(float f) => (int)MathF.Floor(f);
+		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 		public static int RoundToInt(float f) => (int)MathF.Round(f);
 		public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
 		public static float DeltaAngle(float current, float target)

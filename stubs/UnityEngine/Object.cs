@@ -155,6 +155,8 @@ namespace UnityEngine
 		}
 	}
 
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
 	public class Component : Object
 	{
 		internal GameObject mGameObject;
@@ -170,6 +172,7 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string pMethod, object pValue = null) { mGameObject.SendMessage(pMethod, pValue); }
+		public void SendMessage(string pMethod, object pValue, SendMessageOptions pOptions) { mGameObject.SendMessage(pMethod, pValue); }
 	}
 
 	public class Behaviour : Component

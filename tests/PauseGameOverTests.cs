@@ -1,0 +1,109 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PauseGameOverTests
+{
+	static string Prefs(int pEnergy, int pCoins, int pLevels, string pMore = "")
+	{
+		return Play.Prefs(new[] { "int InitGame = 1", "int IsInitTutorial = 1", "int TutorialSegements = 3", "int Music = 1", "int SFX = 1", "int GunSelected = 2",
+			"string EnergyTime = 01/01/2100 00:00:00", "int Energy = " + pEnergy, "int EarnedCoins = " + pCoins, pMore }
+			.Concat(Enumerable.Range(1, pLevels).Select(i => "int Level" + i + " = 1")).ToArray());
+	}
+
+	/// Enter mission n from the map and start it.
+	static string[] Mission(int n, params string[] pThen)
+	{
+		return new[] { "click " + n, "click Enter", "wait 2", "click Play", "wait 1" }.Concat(pThen).ToArray();
+	}
+
+	/// Drag the aim to the finger at (x, y), hold it until the view settles, and fire.
+	static string[] Shots(params int[] pPoints)
+	{
+		return Enumerable.Range(0, pPoints.Length / 2).Select(i => pPoints[2 * i] + " " + pPoints[2 * i + 1])
+			.SelectMany(p => new[] { "touch 1 began 640 400", "touch 1 moved " + p, "wait 2", "touch 1 ended " + p, "click Shoot", "wait 2.5" }).ToArray();
+	}
+
+	/// What each "show" printed, in order.
+	static string[] Shows(string pOutput)
+	{
+		return pOutput.Split("scene: ").Skip(1).ToArray();
+	}
+
+	[Fact]
+	public void PauseFreezesAndOffersResumeRetryMenuAndPages()
+	{
+		string o = Play.Run("BrokenCity", Prefs(1, 800, 1), "click Play", "wait 1", "click Pause", "wait 1", "show", "click Coin", "show", "click Settings", "click MusicOn", "show");
+		string[] s = Shows(o);
+		Assert.Contains("screen: GUIPauseCanvas\ntext MissionNo: 1\ntext Objective: FIND AND KILL THE ENEMY SOLDIER", s[0]);
+		Assert.Contains("text MissionRewards: 100 COINS", s[0]);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("button BuyBtn5", s[1]);
+		Assert.Contains("sound stops: SniperTune", o);
+		Assert.Contains("button MusicOff", s[2]);
+		Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+
+		o = Play.Run("BrokenCity", Prefs(1, 800, 1, "int Gun2TrailEnabled = 1"), "click Play", "wait 1", "click Pause", "click Resume", "wait 1", "show",
+			"key Escape", "wait 1", "click Retry", "wait 1", "show", "key Escape", "wait 1", "click Retry", "show", "click Menu", "wait 1", "show");
+		s = Shows(o);
+		Assert.Contains("screen: GUIGamePlayCanvas", s[0]);
+		Assert.Contains("screen: GUIGamePlayCanvas", s[1]);
+		Assert.Equal(2, o.Split("sound: Sniper radio commands-Find the guy").Length - 1);
+		Assert.Contains("screen: GUIPauseCanvas", s[2]);
+		Assert.Contains("text NextEnergy: Next energy in", s[2]);
+		Assert.StartsWith("LevelSelection", s[3]);
+		Assert.Equal(0, PlayerPrefs.GetInt("Energy"));
+		Assert.Equal(1, PlayerPrefs.GetInt("GunSelected"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Gun2TrailEnabled"));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void GameOverPaysTheKillsUnlocksTheNextMissionAndGoesOn()
+	{
+		string o = Play.Run("LevelSelection", Prefs(1, 5000, 28), Mission(28, Shots(180, 121, 1187, 265, 689, 629, 1329, 337))
+			.Concat(new[] { "wait 4", "show", "click Next", "show", "click BuyEnergy", "click Next", "wait 1", "click Play", "wait 1", "click OK", "key Escape", "wait 1", "show" }).ToArray());
+		string[] s = Shows(o);
+		Assert.Contains("screen: GUIGameOverCanvas\ntext MissionNo: 28", s[0]);
+		Assert.Contains("text TitleSuccess: MISSION COMPLETE\ntext Kills: 4/4\ntext MissionReward: 400 COINS\ntext HeadShotReward: 100 COINS\ntext TotalCoins: 500\nbutton Next", s[0]);
+		Assert.Contains("text EarnedCoins: 5500", s[0]);
+		Assert.Contains("text NextEnergy: Next energy in", s[1]);
+		Assert.StartsWith("IraqFlats\nscreen: GUIPauseCanvas\ntext MissionNo: 29", s[2]);
+		Assert.Equal(1, PlayerPrefs.GetInt("Level29"));
+		Assert.False(PlayerPrefs.HasKey("Level57"));
+		Assert.Equal(4, PlayerPrefs.GetInt("Energy"));
+		Assert.Equal(500, PlayerPrefs.GetInt("EarnedCoins"));
+		Assert.Empty(EngineHost.Errors);
+
+		o = Play.Run("LevelSelection", Prefs(1, 800, 50), Mission(50, Shots(-398, 225, 998, 306, 637, 287, 1413, 598, 696, 306, 1450, 323)).Concat(new[] { "wait 4", "show" }).ToArray());
+		Assert.Contains("text Kills: 6/6", Shows(o)[0]);
+		Assert.DoesNotContain("button Next", Shows(o)[0]);
+		Assert.Equal(1, PlayerPrefs.GetInt("Level51"));
+		Assert.False(PlayerPrefs.HasKey("Level79"));
+
+		o = Play.Run("LevelSelection", Prefs(2, 800, 28), Mission(28, "wait 31", "show", "click Retry", "wait 1", "show", "click OK", "wait 31", "click Menu", "wait 1", "show"));
+		s = Shows(o);
+		Assert.Contains("text MissionNo: 28\ntext Objective: TRUCK IS CARRYING AN IMPORTANT INTEL. TERRORIST ARE TRYING TO DESTROY IT. PROTECT THE TRUCK  IN 30 SECONDS\nbutton Retry\nbutton Menu\ntext TitleFailed: MISSION FAILED", s[0]);
+		Assert.DoesNotContain("button Next", s[0]);
+		Assert.Contains("text MissionNo: MISSION 28", s[1]);
+		Assert.StartsWith("LevelSelection", s[2]);
+		Assert.Equal(0, PlayerPrefs.GetInt("Energy"));
+		Assert.False(PlayerPrefs.HasKey("Level29"));
+		Assert.Equal(800, PlayerPrefs.GetInt("EarnedCoins"));
+	}
+
+	/// Refill and video are off at full energy; a refill with too few coins opens the coins page.
+	[Fact]
+	public void EnergyRefillNeedsRoomAndCoins()
+	{
+		string o = Play.Run("BrokenCity", Prefs(5, 4999, 1), "click Play", "wait 1", "click Pause", "click Energy", "show",
+			"click WatchVideoEnergy", "click Retry", "wait 1", "key Escape", "wait 1", "click Energy", "click BuyEnergy", "show");
+		string[] s = Shows(o);
+		Assert.Contains("text NextEnergy: Energy Full / Get back to kill", s[0]);
+		Assert.Contains("button BuyEnergy (off)\nbutton WatchVideoEnergy (off)", s[0]);
+		Assert.DoesNotContain("Show_Video_Ads", o);
+		Assert.Contains("button BuyBtn2", s[1]);
+		Assert.Equal(4, PlayerPrefs.GetInt("Energy"));
+		Assert.Equal(4999, PlayerPrefs.GetInt("EarnedCoins"));
+	}
+}
