@@ -88,7 +88,7 @@ public static class Commands
 		{
 			Text lText = g.GetComponent<Text>();
 			TextMesh lMesh = g.GetComponent<TextMesh>();
-			string lShown = lText != null ? lText.text : lMesh != null ? lMesh.text : "";
+			string lShown = (lText != null ? lText.text : lMesh != null ? lMesh.text : "") ?? "";
 			if (lShown != "") EngineHost.Print("text " + g.name + ": " + lShown.Replace("\n", " / "));
 			Selectable lButton = g.GetComponent<Selectable>();
 			if (lButton != null && !(lButton is UnityEngine.UI.Extensions.HorizontalScrollSnap))

@@ -276,7 +276,7 @@ public static class Missions
 
 	/// Rescue: captor i walks up to hostage i; chase: the assassin follows the woman's run. Whoever
 	/// gets one of them in his sight (EnemiesTriggerLook) attacks, and the mission fails unless he
-	/// dies first. An alert or a kill sends the civilians running to safety (CivilinAnimation).
+	/// dies first. An alert sends the civilians running to safety (CivilinAnimation).
 	static void Rescue(Mission m, LevelImplementation pLevel, bool pChase)
 	{
 		Transform t = pLevel.transform;
@@ -293,7 +293,7 @@ public static class Missions
 			{
 				continue;
 			}
-			Vector3 lPost = lAt + new Vector3(pChase ? -6 : -10, 0, pChase ? 0 : 6);
+			Vector3 lPost = lAt + new Vector3(pChase ? -6 : -14, 0, pChase ? 0 : 8);
 			lEnemies[i] = i < m.Civilians
 				? Enemy("Enemy" + (i + 1), t, lPost, lPost + new Vector3(-4, 0, 4), lPost, pChase ? lSafe : lAt)
 				: Enemy("Enemy" + (i + 1), t, lAt + new Vector3(0, 0, 6), lAt + new Vector3(4, 0, 10));

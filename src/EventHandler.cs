@@ -241,6 +241,9 @@ public class EventHandler : MonoBehaviour
 		// Clearing these flags lets the next level trigger game over again.
 		mbGameOverCallOnce = false;
 		mbIsCurrentLevelSuccess = false;
+		_IsKilledFriendly = false;
+		miPlayerDeadCount = 0;
+		_Handler._ShootHandler.enemieskilled = 0;
 		_IsGameOver = false;
 		_IsCharacterDead = false;
 	}

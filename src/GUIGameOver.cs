@@ -151,11 +151,11 @@ public class GUIGameOver : GUIItemsManager
         //Objective Text
         if (!isSuccess)
         {
-            Objective.text = LevelHandler._Instance._Objectives[_ScreenManager._Handler._CityLevelHandler.GetLevel()];
+            Objective.text = LevelHandler._Instance._Objectives[currentMission - 1];
         }
         else
         {
-            Objective.text = LevelHandler._Instance._Objectives[_ScreenManager._Handler._CityLevelHandler.GetLevel() + 1];
+            Objective.text = LevelHandler._Instance._Objectives[currentMission];
             if (PlayerPrefs.GetInt("CurrentLevel") >= 28)
             {
                 PlayerPrefs.SetInt("EnvironmentSelected", 1);

@@ -102,9 +102,7 @@ public class GUIGamePlay : GUIItemsManager
 				_MissionNumber += 28;
 			}
 			_MissionNo.text = "MISSION " + _MissionNumber.ToString ();
-			// The objective is looked up with the zero-based level index, so _Objectives needs an
-			// entry for every level index this scene can report.
-			_ObjectiveText.text = LevelHandler._Instance._Objectives [_Handler._CityLevelHandler.GetLevel ()];
+			_ObjectiveText.text = LevelHandler._Instance._Objectives [_MissionNumber - 1];
 			LevelHandler._Instance.isFromGameOver = false;
 			SelectGun ();
 		}

@@ -147,9 +147,9 @@ public class GUIPause : GUIItemsManager
 			Time.timeScale = 0;
 				
 			
-			Objective.text = LevelHandler._Instance._Objectives[_ScreenManager._Handler._CityLevelHandler.GetLevel()];
+			Objective.text = LevelHandler._Instance._Objectives[level - 1];
 
-			_TextMissionRewards.text = ((LevelHandler._Instance._Rewards[_ScreenManager._Handler._CityLevelHandler.GetLevel()]) * 100).ToString() + " COINS";
+			_TextMissionRewards.text = ((LevelHandler._Instance._Rewards[level - 1]) * 100).ToString() + " COINS";
 
             if (PlayerPrefs.GetInt("TutorialSegements") <= 2)
             {
@@ -760,7 +760,7 @@ if (_IsStart == true) {
 		}
 		
 
-		Objective.text = LevelHandler._Instance._Objectives[_ScreenManager._Handler._CityLevelHandler.GetLevel()];
+		Objective.text = LevelHandler._Instance._Objectives[int.Parse(_MissionNo.text) - 1];
 
 		_isEntryCompleted = true;
 	}

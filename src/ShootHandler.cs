@@ -134,6 +134,7 @@ public class ShootHandler : MonoBehaviour
        } 
     }
     void RayCastOnHit(RaycastHit hit){
+        mbIsHeadShot = false;
 
  if(_Handler._InFiltrateHandler!=null)
  {

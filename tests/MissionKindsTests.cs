@@ -3,16 +3,14 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// The mission kinds beyond finding, clearing, timing and single shots: each won and lost its way.
 public class MissionKindsTests
 {
-	readonly ITestOutputHelper o;
-	public MissionKindsTests(ITestOutputHelper p) { o = p; }
-
 	static float N(string pText) { return float.Parse(pText.Trim(), CultureInfo.InvariantCulture); }
 
-	/// The viewport point (body) of pTarget in a shown screen, and whether the scope is in.
+	static string Run(params string[] pCommands) { return GameplayTests.Run(pCommands); }
+
 	static float[] At(string pShow, string pTarget)
 	{
 		string[] t = GameplayTests.Line(pShow, "target " + pTarget + ":").Split(' ');
@@ -22,60 +20,122 @@ public class MissionKindsTests
 	/// Drags the view so that viewport point (pX, pY) of the shown screen comes to the scope centre.
 	static void Drag(string pShow, double pX, double pY)
 	{
-		string[] lAim = GameplayTests.Line(pShow, "aim: ").Split(',');
-		double lTan = Math.Tan(N(lAim[0].Substring(4)) * Math.PI / 360), lPerPixel = pShow.Contains(", scope") ? 0.003 : 0.02;
-		double dx = Math.Atan((pX - 0.5) * 2 * lTan * 1280 / 720) * 180 / Math.PI / lPerPixel, dy = Math.Atan((pY - 0.5) * 2 * lTan) * 180 / Math.PI / lPerPixel;
+		double lTan = Math.Tan(N(GameplayTests.Line(pShow, "aim: ").Split(',')[0].Substring(4)) * Math.PI / 360);
+		double dx = Math.Atan((pX - 0.5) * 2 * lTan * 1280 / 720) * 180 / Math.PI / 0.02, dy = Math.Atan((pY - 0.5) * 2 * lTan) * 180 / Math.PI / 0.02;
 		string lTo = ((int)(640 + dx)) + " " + ((int)(360 + dy));
-		GameplayTests.Run("touch 0 began 640 360", "touch 0 moved " + lTo, "wait 1", "touch 0 ended " + lTo);
+		Run("touch 0 began 640 360", "touch 0 moved " + lTo, "wait 1", "touch 0 ended " + lTo);
 	}
 
-	/// Aims where pTarget will be when the shot goes off, as a person leads a moving target, and shoots.
-	static string Shoot(string pTarget)
+	/// Shoots pTarget as a person would: a still one once aimed at, a moving one by holding the
+	/// crosshair on his way ahead and firing as he comes into it.
+	internal static string Shoot(string pTarget)
 	{
-		for (int i = 0; i < 2; i++)
+		GameplayTests.Aim(pTarget);
+		float[] p = At(GameplayTests.Show(), pTarget);
+		string b = Play.LastShow(Run("wait 0.5", "show"));
+		float[] q = At(b, pTarget);
+		float vx = q[0] - p[0], vy = q[1] - p[1];
+		if (Math.Abs(vx) + Math.Abs(vy) > 0.002)
 		{
-			string a = Play.LastShow(GameplayTests.Run("wait 0.5", "show"));
-			GameplayTests.Run("wait 0.5");
-			string b = GameplayTests.Show();
-			float[] p = At(a, pTarget), q = At(b, pTarget);
-			Drag(b, q[0] + (q[0] - p[0]) * 2.1, q[1] + (q[1] - p[1]) * 2.1);
+			Drag(b, q[0] + vx * 4, q[1] + vy * 4);
+			bool lAlongX = Math.Abs(vx) > Math.Abs(vy);
+			for (float[] r = At(GameplayTests.Show(), pTarget); lAlongX ? (r[0] - 0.5) * vx < 0 : (r[1] - 0.5) * vy < 0; r = At(GameplayTests.Show(), pTarget))
+			{
+				Run("wait 0.016");
+			}
 		}
-		return GameplayTests.Run("show", "click Shoot", "wait 1.6", "show");
+		return Run("click Shoot", "wait 1.6");
+	}
+
+	/// Shoots every target left in turn: the last kill ends the mission in success.
+	static void Won(params string[] pTargets)
+	{
+		string lOut = string.Concat(pTargets.Select(Shoot)) + Run("wait 4", "show");
+		Assert.Matches("kills: (\\d)/\\1,", Play.LastShow(lOut));
+		Assert.Contains("sound: Sniper radio commands-Nice shot mission accomplished", lOut);
+		Assert.Contains("screen: GUIGameOverCanvas", Play.LastShow(lOut));
+		Assert.DoesNotContain("mission failed", lOut);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	static void Lost(string pOut)
+	{
+		Assert.Contains("screen: GUIGameOverCanvas", Play.LastShow(pOut));
+		Assert.False(GameObject.Find("00 Handler").GetComponent<EventHandler>().mbIsCurrentLevelSuccess);
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]
-	public void Gain()
+	public void Job20_LifeMissionEnemyFireLowersTheLifeBarWithBloodAndEmptyFails()
 	{
-		GameplayTests.Mission(2, "");
-		for (int i = 0; i < 4; i++)
-		{
-			string a = GameplayTests.Show();
-			float[] p = At(a, "Enemy1");
-			Drag(a, p[0], p[1]);
-			GameplayTests.Run("wait 1");
-			o.WriteLine(string.Join(" ", p) + " -> " + string.Join(" ", At(GameplayTests.Show(), "Enemy1")));
-		}
+		string lOut = GameplayTests.Mission(9, "", "show");
+		Assert.Contains("target Enemy1: ", lOut);
+		Assert.Contains("target Enemy2: ", lOut);
+		Assert.DoesNotContain("bar LifeBar", lOut);
+		Shoot("Enemy1");
+		lOut = Play.LastShow(Run("wait 3", "show"));
+		Assert.Matches("bar LifeBar: 0\\.[0-9]+\n", lOut);
+		Assert.Contains("blood on screen: ", lOut);
+		lOut = Run("wait 30", "show");
+		Lost(lOut);
+		Assert.Contains("kills: 1/2", lOut);
+		lOut = Play.LastShow(Run("click Retry", "wait 0.5", "click OK", "show"));
+		Assert.Contains("target Enemy1: ", lOut);
+		Assert.Contains("target Enemy2: ", lOut);
+		Assert.DoesNotContain("bar LifeBar", lOut);
+		Assert.Empty(EngineHost.Errors);
 	}
 
-	[Theory]
-	[InlineData(3, "Enemy2,Enemy1")]
-	[InlineData(16, "wait,Enemy1")]
-	[InlineData(4, "Enemy1,Enemy2,Enemy3")]
-	[InlineData(6, "Enemy1,Enemy2,Enemy3")]
-	[InlineData(13, "Enemy1")]
-	[InlineData(7, "Enemy1,Enemy2,Enemy3")]
-	[InlineData(9, "Enemy1,Enemy2")]
-	[InlineData(10, "Enemy1,Enemy2,Enemy3")]
-	public void Explore(int pMission, string pTargets)
+	[Fact]
+	public void Job23_StealthFailsOnAnAlertOrASeenBodyAndCaptorsCatchTheirHostages()
 	{
-		o.WriteLine(GameplayTests.Mission(pMission, "", "show"));
-		foreach (string t in pTargets.Split(','))
-		{
-			o.WriteLine("---- " + t);
-			if (t == "wait") { GameplayTests.Run("wait 5"); continue; }
-			o.WriteLine(Shoot(t));
-		}
-		o.WriteLine(GameplayTests.Run("wait 5", "show"));
-		o.WriteLine("errors: " + string.Join("\n", EngineHost.Errors));
+		GameplayTests.Mission(4, "", "click Shoot");
+		Lost(Run("wait 2", "show"));
+		GameplayTests.Mission(4);
+		string lOut = Shoot("Enemy2") + Run("wait 1", "show");
+		Assert.Contains("kills: 1/3", lOut);
+		Lost(lOut);
+		GameplayTests.Mission(4);
+		Shoot("Enemy1");
+		Transform lGunner = GameObject.Find("Enemy3").transform;
+		Assert.True(Vector3.Dot(lGunner.forward, (GameObject.Find("Player").transform.position - lGunner.position).normalized) > 0.999f);
+		Won("Enemy2", "Enemy3");
+		lOut = GameplayTests.Mission(3, "", "wait 10", "show");
+		Assert.Contains("log: SetTargetAttack__", lOut);
+		Assert.Contains("screen: GUIGamePlayCanvas", Play.LastShow(lOut));
+		Lost(Run("wait 5", "show"));
+		GameplayTests.Mission(3);
+		Won("Enemy2", "Enemy1");
+	}
+
+	[Fact]
+	public void Job24_EscapeCarVehicleTroopsAndSnipersAreEachWonAndLostTheirWay()
+	{
+		Assert.Contains("screen: GUIGamePlayCanvas", GameplayTests.Mission(10, "", "wait 19", "show"));
+		Lost(Run("wait 4", "show"));
+		GameplayTests.Mission(10);
+		Won("Enemy1", "Enemy2", "Enemy3");
+		string lOut = GameplayTests.Mission(13, "", "show", "wait 2", "show");
+		Assert.NotEqual(At(lOut, "Enemy1")[0], At(Play.LastShow(lOut), "Enemy1")[0]);
+		Lost(Run("wait 24", "show"));
+		GameplayTests.Mission(13);
+		Won("Enemy1");
+		lOut = GameplayTests.Mission(6, "", "wait 30", "show");
+		Assert.Contains("screen: GUIGamePlayCanvas", Play.LastShow(lOut));
+		lOut = Run("wait 6", "show");
+		Assert.Contains("sound: Explosion", lOut);
+		Lost(lOut);
+		GameplayTests.Mission(6);
+		Won("Enemy1", "Enemy2", "Enemy3");
+		Assert.DoesNotContain("Explosion", Run("wait 40"));
+		lOut = GameplayTests.Mission(7, "", "wait 20", "show");
+		Assert.Contains("sound: Friendly killed", lOut);
+		Assert.DoesNotContain("target Friend1", Play.LastShow(lOut));
+		Assert.Contains("target Friend2 (own)", Play.LastShow(lOut));
+		Lost(Run("wait 25", "show"));
+		GameplayTests.Mission(7);
+		Won("Enemy1", "Enemy2", "Enemy3");
+		GameplayTests.Mission(9);
+		Won("Enemy1", "Enemy2");
 	}
 }

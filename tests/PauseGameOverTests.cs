@@ -17,11 +17,12 @@ public class PauseGameOverTests
 		return new[] { "click " + n, "click Enter", "wait 2", "click Play", "wait 1" }.Concat(pThen).ToArray();
 	}
 
-	/// Drag the aim to the finger at (x, y), hold it until the view settles, and fire.
-	static string[] Shots(params int[] pPoints)
+	/// Shoots every enemy that show lists, as a person would, until the mission is won; what the game over screen shows.
+	static string WinAll()
 	{
-		return Enumerable.Range(0, pPoints.Length / 2).Select(i => pPoints[2 * i] + " " + pPoints[2 * i + 1])
-			.SelectMany(p => new[] { "touch 1 began 640 400", "touch 1 moved " + p, "wait 2", "touch 1 ended " + p, "click Shoot", "wait 2.5" }).ToArray();
+		foreach (string t in GameplayTests.Show().Split('\n').Where(l => l.StartsWith("target ") && !l.Contains("(own)")).Select(l => l.Split(' ', ':')[1]).ToList())
+			MissionKindsTests.Shoot(t);
+		return GameplayTests.Run("wait 4", "show");
 	}
 
 	/// What each "show" printed, in order.
@@ -61,21 +62,22 @@ public class PauseGameOverTests
 	[Fact]
 	public void GameOverPaysTheKillsUnlocksTheNextMissionAndGoesOn()
 	{
-		string o = Play.Run("LevelSelection", Prefs(1, 5000, 28), Mission(28, Shots(180, 121, 1187, 265, 689, 629, 1329, 337))
-			.Concat(new[] { "wait 4", "show", "click Next", "show", "click BuyEnergy", "click Next", "wait 1", "click Play", "wait 1", "click OK", "key Escape", "wait 1", "show" }).ToArray());
+		Play.Run("LevelSelection", Prefs(1, 5000, 28), Mission(28));
+		string o = WinAll() + GameplayTests.Run("click Next", "show", "click BuyEnergy", "click Next", "wait 1", "click Play", "wait 1", "click OK", "key Escape", "wait 1", "show");
 		string[] s = Shows(o);
 		Assert.Contains("screen: GUIGameOverCanvas\ntext MissionNo: 28", s[0]);
-		Assert.Contains("text TitleSuccess: MISSION COMPLETE\ntext Kills: 4/4\ntext MissionReward: 400 COINS\ntext HeadShotReward: 100 COINS\ntext TotalCoins: 500\nbutton Next", s[0]);
-		Assert.Contains("text EarnedCoins: 5500", s[0]);
+		Assert.Contains("text TitleSuccess: MISSION COMPLETE\ntext Kills: 4/4\ntext MissionReward: 400 COINS\ntext HeadShotReward: 0 COINS\ntext TotalCoins: 400\nbutton Next", s[0]);
+		Assert.Contains("text EarnedCoins: 5400", s[0]);
 		Assert.Contains("text NextEnergy: Next energy in", s[1]);
 		Assert.StartsWith("IraqFlats\nscreen: GUIPauseCanvas\ntext MissionNo: 29", s[2]);
 		Assert.Equal(1, PlayerPrefs.GetInt("Level29"));
 		Assert.False(PlayerPrefs.HasKey("Level57"));
 		Assert.Equal(4, PlayerPrefs.GetInt("Energy"));
-		Assert.Equal(500, PlayerPrefs.GetInt("EarnedCoins"));
+		Assert.Equal(400, PlayerPrefs.GetInt("EarnedCoins"));
 		Assert.Empty(EngineHost.Errors);
 
-		o = Play.Run("LevelSelection", Prefs(1, 800, 50), Mission(50, Shots(-398, 225, 998, 306, 637, 287, 1413, 598, 696, 306, 1450, 323)).Concat(new[] { "wait 4", "show" }).ToArray());
+		Play.Run("LevelSelection", Prefs(1, 800, 50), Mission(50));
+		o = WinAll();
 		Assert.Contains("text Kills: 6/6", Shows(o)[0]);
 		Assert.DoesNotContain("button Next", Shows(o)[0]);
 		Assert.Equal(1, PlayerPrefs.GetInt("Level51"));
