@@ -404,16 +404,23 @@ namespace UnityEngine
 			if (pFrom is Behaviour b) ((Behaviour)pTo).enabled = b.enabled;
 		}
 
+		/// References into the copied hierarchy point at the copies; arrays and the game's own
+		/// serializable classes are copied too, as Unity copies serialized data.
 		static object Remap(object pValue, Dictionary<Object, Object> pMap)
 		{
-			if (pValue is Object o && pMap.TryGetValue(o, out Object lNew)) return lNew;
-			if (pValue is Array a && a.GetType().GetElementType().IsSubclassOf(typeof(Object)))
+			if (pValue is Object o) return pMap.TryGetValue(o, out Object lNew) ? lNew : o;
+			Type t = pValue == null ? null : pValue.GetType();
+			if (pValue is Array a)
 			{
 				Array lCopy = (Array)a.Clone();
 				for (int i = 0; i < lCopy.Length; i++) lCopy.SetValue(Remap(lCopy.GetValue(i), pMap), i);
 				return lCopy;
 			}
-			return pValue;
+			if (t == null || !t.IsClass || !t.IsSerializable || t.Assembly == typeof(object).Assembly) return pValue;
+			object lCopied = Activator.CreateInstance(t, true);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				f.SetValue(lCopied, Remap(f.GetValue(pValue), pMap));
+			return lCopied;
 		}
 		#endregion
 
