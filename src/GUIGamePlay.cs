@@ -331,6 +331,7 @@ public class GUIGamePlay : GUIItemsManager
 				}
 			}else
 			{
+				if (_Handler._GUITutorial != null) _Handler._GUITutorial.SetTutorial(5);
 				_ScreenManager.LoadScreen ("GUIPauseCanvas");
 			}
 		}
