@@ -28,7 +28,7 @@ namespace UnityEngine
 		internal static void Reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = 0; frameCount = 0; }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27, Space = 32 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -115,13 +115,11 @@ namespace UnityEngine
 	{
 		public float progress;
 		public bool isDone;
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Debug
 	{
 		public static void Log(object pMessage) { EngineHost.Print("log: " + pMessage); }
-		public static void LogWarning(object pMessage) { EngineHost.Print("log: " + pMessage); }
 		public static void LogError(object pMessage) { EngineHost.Print("log: " + pMessage); }
 		public static void DrawLine(Vector3 pStart, Vector3 pEnd, Color pColor, float pDuration) { }
 	}
@@ -168,7 +166,6 @@ namespace UnityEngine
 		public static void SetFloat(string pKey, float pValue) { Values[pKey] = pValue; }
 		public static void SetString(string pKey, string pValue) { Values[pKey] = pValue; }
 		public static bool HasKey(string pKey) { return Values.ContainsKey(pKey); }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
 		{

@@ -135,7 +135,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material mMaterial;
 		public Material material { get { return mMaterial ?? (mMaterial = new Material()); } set { mMaterial = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 	public sealed class MeshRenderer : Renderer { }
 	public sealed class SpriteRenderer : Renderer

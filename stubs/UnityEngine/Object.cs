@@ -143,10 +143,6 @@ namespace UnityEngine
 		{
 			return EngineHost.sObjects.FirstOrDefault(g => !g.mbDestroyed && g.name == pName && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string pTag)
-		{
-			return EngineHost.sObjects.FirstOrDefault(g => !g.mbDestroyed && g.tag == pTag && g.activeInHierarchy);
-		}
 
 		public void SendMessage(string pMethod) { SendMessage(pMethod, null); }
 		public void SendMessage(string pMethod, object pValue)
@@ -199,7 +195,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string pMethod, float pTime, float pRate) { EngineHost.sInvokes.Add(new EngineHost.Pending(this, pMethod, Time.time + pTime, pRate)); }
 		public void CancelInvoke() { EngineHost.sInvokes.RemoveAll(p => p.mOwner == this); }
 		public void CancelInvoke(string pMethod) { EngineHost.sInvokes.RemoveAll(p => p.mOwner == this && p.mMethod == pMethod); }
-		public bool IsInvoking(string pMethod) { return EngineHost.sInvokes.Any(p => p.mOwner == this && p.mMethod == pMethod); }
 
 		public Coroutine StartCoroutine(IEnumerator pRoutine) { return EngineHost.StartCoroutine(this, pRoutine, null); }
 		public Coroutine StartCoroutine(string pMethod) { return StartCoroutine(pMethod, null); }
@@ -212,7 +207,6 @@ namespace UnityEngine
 		public void StopCoroutine(string pMethod) { EngineHost.sCoroutines.RemoveAll(c => c.mOwner == this && c.mMethod == pMethod); }
 		public void StopCoroutine(IEnumerator pRoutine) { EngineHost.sCoroutines.RemoveAll(c => c.mOwner == this && c.mRoot == pRoutine); }
 		public void StopCoroutine(Coroutine pRoutine) { EngineHost.sCoroutines.Remove(pRoutine); }
-		public void StopAllCoroutines() { EngineHost.sCoroutines.RemoveAll(c => c.mOwner == this); }
 		public static void print(object pMessage) { Debug.Log(pMessage); }
 	}
 
@@ -232,7 +226,6 @@ namespace UnityEngine
 		internal float mSeconds;
 		public WaitForSeconds(float pSeconds) { mSeconds = pSeconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }

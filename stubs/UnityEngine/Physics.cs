@@ -10,7 +10,6 @@ namespace UnityEngine
 		public float depth;
 		public bool orthographic;
 		public float orthographicSize = 5;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000;
 
 		public static Camera main
 		{
@@ -185,7 +184,6 @@ namespace UnityEngine
 	public sealed class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
-		public float angularSpeed = 120, acceleration = 8, stoppingDistance;
 		Vector3 mDestination;
 		bool mbHasPath;
 		public bool isStopped;

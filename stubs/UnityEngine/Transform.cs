@@ -61,8 +61,6 @@ namespace UnityEngine
 			return lCurrent;
 		}
 		public Transform FindChild(string pName) { return Find(pName); }
-		public int GetSiblingIndex() { return mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
-		public bool IsChildOf(Transform pParent) { for (Transform t = this; t != null; t = t.mParent) if (t == pParent) return true; return false; }
 
 		public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
 		public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
@@ -92,8 +90,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
 		}
-		public Vector3 TransformDirection(Vector3 pDir) { return rotation * pDir; }
-		public Vector3 InverseTransformDirection(Vector3 pDir) { return Quaternion.Inverse(rotation) * pDir; }
 
 		public void LookAt(Transform pTarget) { if (pTarget != null) LookAt(pTarget.position); }
 		public void LookAt(Vector3 pPoint)
@@ -103,7 +99,6 @@ namespace UnityEngine
 		}
 		public void Rotate(float x, float y, float z) { mLocalRotation = mLocalRotation * Quaternion.Euler(x, y, z); }
 		public void Rotate(Vector3 pEuler) { Rotate(pEuler.x, pEuler.y, pEuler.z); }
-		public void Translate(Vector3 pDelta) { position += rotation * pDelta; }
 	}
 
 	/// UI layout: anchoredPosition is the local x/y position; offsets follow from it, the size and the pivot.
@@ -140,14 +135,5 @@ namespace UnityEngine
 				anchoredPosition += Vector2.Scale(lOffset, pivot);
 			}
 		}
-		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
-	}
-
-	public struct Rect
-	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
-		public float xMin { get { return x; } }
-		public float xMax { get { return x + width; } }
 	}
 }

@@ -33,8 +33,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> mCalls = new List<UnityAction>();
 		public void AddListener(UnityAction pCall) { mCalls.Add(pCall); }
-		public void RemoveListener(UnityAction pCall) { mCalls.Remove(pCall); }
-		public void RemoveAllListeners() { mCalls.Clear(); }
 		public void Invoke() { foreach (UnityAction a in mCalls.ToArray()) a(); }
 	}
 
@@ -42,8 +40,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction<T0>> mCalls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> pCall) { mCalls.Add(pCall); }
-		public void RemoveListener(UnityAction<T0> pCall) { mCalls.Remove(pCall); }
-		public void RemoveAllListeners() { mCalls.Clear(); }
 		public void Invoke(T0 pArg) { foreach (UnityAction<T0> a in mCalls.ToArray()) a(pArg); }
 	}
 }
@@ -79,8 +75,6 @@ namespace UnityEngine.UI
 		public SpriteState spriteState;
 		public virtual Selectable FindSelectableOnLeft() { return null; }
 		public virtual Selectable FindSelectableOnRight() { return null; }
-		public virtual Selectable FindSelectableOnUp() { return null; }
-		public virtual Selectable FindSelectableOnDown() { return null; }
 
 		/// Interactable itself, enabled, active, and every CanvasGroup above it interactable.
 		public bool IsInteractable()
