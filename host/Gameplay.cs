@@ -28,16 +28,6 @@ public static partial class Scenes
 			"Sniper radio commands-Find the guy and take him out", "Sniper radio commands-Clear the area", "Sniper radio commands-Roger that");
 		h._SoundHandler._BgSounds = Build.Clips("Menutune", "SniperTune");
 
-		GameObject lPlayer = Build.Node("Player", null, typeof(PlayerControl), typeof(PlayerAnimation));
-		lPlayer.transform.position = new Vector3(0, 20, 0);
-		lPlayer.transform.eulerAngles = new Vector3(10, 0, 0);
-		Transform lCamParent = Build.Node("PlayerCamParent", lPlayer.transform).transform;
-		GameObject lCamObject = Build.Node("SniperCamera", lCamParent, typeof(Camera), typeof(AudioSource));
-		lCamObject.tag = "MainCamera";
-		Camera lCamera = lCamObject.GetComponent<Camera>();
-		lCamera.fieldOfView = 40;
-		GameObject lGun1 = Gun("SniperGun", lPlayer.transform), lGun2 = Gun("M24_Gun", lPlayer.transform);
-
 		Camera lGUICamera = Build.Node("00 GUICamera", null, typeof(Camera)).GetComponent<Camera>();
 		lGUICamera.transform.position = sGUI + new Vector3(0, 0, -100);
 		lGUICamera.orthographic = true;
@@ -55,6 +45,18 @@ public static partial class Scenes
 		Build.Set(h._ScreenManager, "_GUICamera", lGUICamera);
 		Build.Set(h._ScreenManager, "_Screens", new GUIItemsManager[] { lMenu, p, h._GUIPause, h._GUIGameOver });
 		Build.Set(h._ScreenManager, "_StartScreen", lMenu);
+
+		// After the GUI (objects update in building order), so that the slider hands its finger to
+		// PlayerControl.SetAvoidFingureID before the aim takes it.
+		GameObject lPlayer = Build.Node("Player", null, typeof(PlayerControl), typeof(PlayerAnimation));
+		lPlayer.transform.position = new Vector3(0, 20, 0);
+		lPlayer.transform.eulerAngles = new Vector3(10, 0, 0);
+		Transform lCamParent = Build.Node("PlayerCamParent", lPlayer.transform).transform;
+		GameObject lCamObject = Build.Node("SniperCamera", lCamParent, typeof(Camera), typeof(AudioSource));
+		lCamObject.tag = "MainCamera";
+		Camera lCamera = lCamObject.GetComponent<Camera>();
+		lCamera.fieldOfView = 40;
+		GameObject lGun1 = Gun("SniperGun", lPlayer.transform), lGun2 = Gun("M24_Gun", lPlayer.transform);
 
 		BoxCollider lGround = Build.Node("Ground", null, typeof(BoxCollider)).GetComponent<BoxCollider>();
 		lGround.center = new Vector3(0, -0.5f, 150);

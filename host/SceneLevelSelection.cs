@@ -42,12 +42,19 @@ public static partial class Scenes
 		CustomScrollItem lBackground = Build.Ui("MapBackground", lView.transform, typeof(Image)).AddComponent<CustomScrollItem>();
 		Build.Set(lBackground, "_EndPos", new Vector2(-640, 0));
 		RectTransform lMaps = (RectTransform)Group("Maps", lView.transform);
-		lMaps.sizeDelta = new Vector2(2560, 720);
+		// Laid out as a scroll view's content: stretched over the view, pivot on its left edge, the
+		// pages side by side from there (the scroll snap widens it to hold them).
+		lMaps.pivot = new Vector2(0, 0.5f);
+		lMaps.anchorMin = Vector2.zero;
+		lMaps.anchorMax = Vector2.one;
+		lMaps.sizeDelta = Vector2.zero;
 		Bind("_Maps", lMaps);
 		GameObject lPaging = Build.Ui("MapPaging", c, typeof(PagingDelegate));
 		for (int p = 1; p <= 2; p++)
 		{
-			((RectTransform)Build.Ui("Map" + p, lMaps, typeof(Image)).transform).sizeDelta = new Vector2(1280, 720);
+			RectTransform lPage = (RectTransform)Build.Ui("Map" + p, lMaps, typeof(Image)).transform;
+			lPage.sizeDelta = new Vector2(1280, 720);
+			lPage.anchoredPosition = new Vector2((p - 1) * 1280, 0);
 			Build.Ui("MapDot" + p, lPaging.transform, typeof(Toggle));
 		}
 		GUIItemButton[] lLevels = new GUIItemButton[50];
@@ -159,7 +166,7 @@ public static partial class Scenes
 			if (!lScreen) return;
 			EngineHost.Print("energy: " + lEnergy.Count(e => e.activeSelf));
 			EngineHost.Print("missions unlocked: " + lLevels.Count(b => !b.transform.GetChild(1).gameObject.activeSelf));
-			EngineHost.Print("map page: " + (lSnap.CurrentPage + 1));
+			EngineHost.Print("map page: " + (lSnap.CurrentPage + 1) + ", background at " + lBackground.GetComponent<RectTransform>().anchoredPosition.x.ToString("0"));
 			EngineHost.Print("selected:" + string.Concat(lCanvas.GetComponentsInChildren<Button>()
 				.Where(b => b.GetComponent<Image>().sprite == b.spriteState.pressedSprite).Select(b => " " + b.name)));
 		};

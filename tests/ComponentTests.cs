@@ -109,7 +109,12 @@ public class ComponentTests
 		Transform lContent = Build.Ui("Content", lSnap.transform).transform;
 		Transform lDots = Build.Node("Paging", s.transform, typeof(PagingDelegate)).transform;
 		for (int i = 0; i < 3; i++) { Build.Ui("Page" + i, lContent); Build.Ui("Dot" + i, lDots, typeof(Toggle)); }
-		lSnap.GetComponent<ScrollRect>().content = (RectTransform)lContent;
+		RectTransform lRect = (RectTransform)lContent;
+		lRect.pivot = new Vector2(0, 0.5f);
+		lRect.anchorMin = Vector2.zero;
+		lRect.anchorMax = Vector2.one;
+		lRect.sizeDelta = Vector2.zero;
+		lSnap.GetComponent<ScrollRect>().content = lRect;
 		lSnap._PlayerPrefString = "MapPage";
 		lSnap.PagingDelegate = lDots.GetComponent<PagingDelegate>();
 		RectTransform lItem = Build.Ui("Parallax", s.transform, typeof(CustomScrollItem)).GetComponent<RectTransform>();
@@ -122,7 +127,7 @@ public class ComponentTests
 			EngineHost.Run(1);
 			Assert.Equal(lSnap.CurrentPage, PlayerPrefs.GetInt("MapPage"));
 			Assert.Equal(lSnap.CurrentPage, Enumerable.Range(0, 3).Single(i => lDots.GetChild(i).GetComponent<Toggle>().isOn));
-			Assert.Equal(-200 * lSnap.ScrollValue(), lItem.anchoredPosition.x, 1);
+			Assert.InRange(lItem.anchoredPosition.x, -100 * lSnap.CurrentPage - 1, -100 * lSnap.CurrentPage + 1);
 			return lContent.localPosition.x;
 		};
 		float lP1 = Turn(0);

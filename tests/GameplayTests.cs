@@ -65,7 +65,7 @@ public class GameplayTests
 		Assert.Contains("target Enemy1: ", lPlay);
 		Assert.Contains("target Friend1 (own): ", lPlay);
 		Assert.Contains("text TotalEnemies: /1", lPlay);
-		Assert.Contains("control Slider: 716 210", lPlay);
+		Assert.Contains("control Slider: 76 210", lPlay);
 		Assert.Contains("control LeftArrow: 60 130", lPlay);
 		Assert.Contains("sound: Sniper radio commands-Find the guy and take him out", lOut);
 		Assert.Empty(EngineHost.Errors);
@@ -74,13 +74,14 @@ public class GameplayTests
 	[Fact]
 	public void Job15_AimByTouchWithinTheLimitsAndZoomWithTheSlider()
 	{
-		string lOut = Mission(1, "int Controls = 1", "touch 0 began 640 360", "touch 0 moved 3640 -2640", "wait 1.5", "touch 0 ended 3640 -2640", "show",
-			"touch 1 began 564 210", "touch 1 moved 564 360", "wait 0.5", "show", "touch 1 moved 564 60", "touch 1 ended 564 60", "wait 0.5", "show");
+		string lOut = Mission(1, "int Controls = 1", "touch 1 began 1204 210", "touch 1 moved 1204 360", "wait 0.5", "show",
+			"touch 0 began 640 360", "touch 0 moved 600 360", "wait 0.5", "show", "touch 0 ended 600 360", "touch 1 moved 1204 60", "touch 1 ended 1204 60",
+			"wait 0.5", "touch 0 began 640 360", "touch 0 moved 3640 -2640", "wait 1.5", "touch 0 ended 3640 -2640", "show");
 		string[] s = lOut.Split("scene: ").Skip(1).ToArray();
-		Assert.Contains("aim: FOV 40.0, yaw 50.00, pitch 50.00\n", s[0]);
+		Assert.Contains("aim: FOV 7.0, yaw 0.00, pitch 10.00, scope\n", s[0]);
+		Assert.Contains("control Slider: 1204 360", s[0]);
 		Assert.Contains("control LeftArrow: 910 130", s[0]);
-		Assert.Contains("aim: FOV 7.0, yaw 50.00, pitch 50.00, scope\n", s[1]);
-		Assert.Contains("control Slider: 564 360", s[1]);
+		Assert.Contains("aim: FOV 7.0, yaw -0.11, pitch 10.00, scope\n", s[1]);
 		Assert.Contains("aim: FOV 40.0, yaw 50.00, pitch 50.00\n", s[2]);
 		Assert.Contains("sound: zoomLens", lOut);
 		Assert.Empty(EngineHost.Errors);

@@ -101,20 +101,56 @@ namespace UnityEngine
 		public void Rotate(Vector3 pEuler) { Rotate(pEuler.x, pEuler.y, pEuler.z); }
 	}
 
-	/// UI layout: anchoredPosition is the local x/y position; offsets follow from it, the size and the pivot.
+	/// UI layout: the anchors place the rect inside its parent's rect (a root canvas fills the screen),
+	/// anchoredPosition is the pivot's offset from them; offsets follow from it, the size and the pivot.
+	/// Resizing a rect or moving its anchors keeps its own and its children's anchored positions.
 	public sealed class RectTransform : Transform
 	{
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
+		Vector2 mAnchorMin = new Vector2(0.5f, 0.5f), mAnchorMax = new Vector2(0.5f, 0.5f), mSizeDelta = new Vector2(100, 100);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-		public Vector2 sizeDelta = new Vector2(100, 100);
+
+		public Vector2 anchorMin { get { return mAnchorMin; } set { Layout(() => mAnchorMin = value); } }
+		public Vector2 anchorMax { get { return mAnchorMax; } set { Layout(() => mAnchorMax = value); } }
+		public Vector2 sizeDelta { get { return mSizeDelta; } set { Layout(() => mSizeDelta = value); } }
+
+		void Layout(System.Action pChange)
+		{
+			RectTransform[] lRects = GetComponentsInChildren<RectTransform>(true);
+			Vector2[] lKept = System.Array.ConvertAll(lRects, r => r.anchoredPosition);
+			pChange();
+			for (int i = 0; i < lRects.Length; i++) lRects[i].anchoredPosition = lKept[i];
+		}
+
+		internal Vector2 size
+		{
+			get
+			{
+				RectTransform p = mParent as RectTransform;
+				if (p != null) return Vector2.Scale(p.size, mAnchorMax - mAnchorMin) + mSizeDelta;
+				return GetComponent<Canvas>() != null ? new Vector2(Screen.width, Screen.height) : mSizeDelta;
+			}
+		}
+
+		/// The pivot's place in the parent's local space when anchoredPosition is zero.
+		Vector2 AnchorPoint
+		{
+			get
+			{
+				RectTransform p = mParent as RectTransform;
+				return p == null ? Vector2.zero : Vector2.Scale(p.size, mAnchorMin + Vector2.Scale(mAnchorMax - mAnchorMin, pivot) - p.pivot);
+			}
+		}
 
 		public Vector2 anchoredPosition
 		{
-			get { return new Vector2(mLocalPosition.x, mLocalPosition.y); }
-			set { mLocalPosition.x = value.x; mLocalPosition.y = value.y; }
+			get { return new Vector2(mLocalPosition.x, mLocalPosition.y) - AnchorPoint; }
+			set { Vector2 a = AnchorPoint; mLocalPosition.x = value.x + a.x; mLocalPosition.y = value.y + a.y; }
 		}
-		public Vector3 anchoredPosition3D { get { return mLocalPosition; } set { mLocalPosition = value; } }
+		public Vector3 anchoredPosition3D
+		{
+			get { Vector2 a = anchoredPosition; return new Vector3(a.x, a.y, mLocalPosition.z); }
+			set { anchoredPosition = value; mLocalPosition.z = value.z; }
+		}
 		public Vector2 offsetMin
 		{
 			get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }

@@ -119,19 +119,19 @@ namespace UnityEngine.UI
 		public RectTransform content;
 		public bool horizontal = true, vertical;
 
-		float ViewWidth { get { return ((RectTransform)transform.gameObject.AddComponent(typeof(RectTransform))).sizeDelta.x; } }
+		float ViewWidth { get { return ((RectTransform)transform.gameObject.AddComponent(typeof(RectTransform))).size.x; } }
 		public float horizontalNormalizedPosition
 		{
 			get
 			{
-				float lRoom = content.sizeDelta.x - ViewWidth;
-				return lRoom <= 0 ? 0 : (-ViewWidth / 2 + content.pivot.x * content.sizeDelta.x - content.localPosition.x) / lRoom;
+				float lRoom = content.size.x - ViewWidth;
+				return lRoom <= 0 ? 0 : (-ViewWidth / 2 + content.pivot.x * content.size.x - content.localPosition.x) / lRoom;
 			}
 			set
 			{
-				float lRoom = Mathf.Max(0, content.sizeDelta.x - ViewWidth);
+				float lRoom = Mathf.Max(0, content.size.x - ViewWidth);
 				Vector3 p = content.localPosition;
-				p.x = -ViewWidth / 2 - value * lRoom + content.pivot.x * content.sizeDelta.x;
+				p.x = -ViewWidth / 2 - value * lRoom + content.pivot.x * content.size.x;
 				content.localPosition = p;
 			}
 		}
