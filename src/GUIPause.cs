@@ -91,7 +91,7 @@ public class GUIPause : GUIItemsManager
 		Time.timeScale = 0;
 		
 		
-		Objective.text = LevelHandler._Instance._Objectives[_ScreenManager._Handler._CityLevelHandler.GetLevel()];
+		Objective.text = LevelHandler._Instance._Objectives[int.Parse(_MissionNo.text) - 1];
 
         if(PlayerPrefs.GetInt("TutorialSegements") <= 2)
         {

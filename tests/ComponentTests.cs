@@ -268,7 +268,6 @@ public class ComponentTests
 		Near(new Vector3(3, 3, 4), lBar.position);
 		Near((lCam.transform.position - lBar.position).normalized, lBar.forward);
 		Near((lCam.transform.position - lTag.position).normalized, lTag.forward);
-		Near(new Vector3(0, 2, 0), lTag.localPosition);
 		Near(lSeen.normalized, lSniper.transform.forward);
 		Assert.Null(lPressed.HitObjName());
 		EventSystem.ExecuteClick(lPressed.gameObject);

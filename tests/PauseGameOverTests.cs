@@ -56,6 +56,9 @@ public class PauseGameOverTests
 		Assert.Equal(0, PlayerPrefs.GetInt("Energy"));
 		Assert.Equal(1, PlayerPrefs.GetInt("GunSelected"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Gun2TrailEnabled"));
+
+		s = Shows(Play.Run("LevelSelection", Prefs(1, 0, 50), Mission(50, "key Escape", "wait 1", "show")));
+		Assert.Contains("text MissionNo: 50\ntext Objective: SUPPORT THE TROOPS", s[0]);
 		Assert.Empty(EngineHost.Errors);
 	}
 
