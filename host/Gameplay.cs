@@ -233,8 +233,9 @@ public static partial class Scenes
 	static string F(float pValue, string pFormat = "0.000") { return pValue.ToString(pFormat, CultureInfo.InvariantCulture); }
 	static float Signed(float pAngle) { return pAngle > 180 ? pAngle - 360 : pAngle; }
 
-	/// The aim, each living soldier in the scope (viewport point of body and head), the touch
-	/// controls' screen points, the kills and what the HUD flashes.
+	/// The aim, each living soldier (viewport point of body and head, clip, whether he faces the
+	/// player) and civilian in the scope, the touch controls' screen points, the kills and what the
+	/// HUD flashes.
 	static void ShowGameplay(GameHandler h, Camera pGUICamera)
 	{
 		if (h == null) return;
@@ -243,12 +244,17 @@ public static partial class Scenes
 		EngineHost.Print("aim: FOV " + F(lCamera.fieldOfView, "0.0") + ", yaw " + F(Signed(lAngles.y), "0.00") + ", pitch " + F(Signed(lAngles.x), "0.00")
 			+ (h._GUIGamePlay._TargetAim.activeInHierarchy ? ", scope" : ""));
 		FieldInfo lDead = typeof(SoldierAnimation).GetField("mbIsDead", BindingFlags.Instance | BindingFlags.NonPublic);
-		foreach (SoldierAnimation s in h._CityLevelHandler.GetComponentsInChildren<SoldierAnimation>().Where(s => !(bool)lDead.GetValue(s)))
+		FieldInfo lCivilianDead = typeof(NavCivilienMovement).GetField("mbIsDead", BindingFlags.Instance | BindingFlags.NonPublic);
+		foreach (Component s in h._CityLevelHandler.GetComponentsInChildren<SoldierAnimation>().Where(s => !(bool)lDead.GetValue(s)).Cast<Component>()
+			.Concat(h._CityLevelHandler.GetComponentsInChildren<NavCivilienMovement>().Where(c => !(bool)lCivilianDead.GetValue(c))))
 		{
-			Vector3 lBody = lCamera.WorldToViewportPoint(s.transform.Find("Body").position), lHead = lCamera.WorldToViewportPoint(s.transform.Find("Head").position);
+			Vector3 lBody = lCamera.WorldToViewportPoint(s.transform.Find("Body").position);
+			Transform lHead = s.transform.Find("Head");
 			if (lBody.z <= 0 || lBody.x < 0 || lBody.x > 1 || lBody.y < 0 || lBody.y > 1) continue;
 			EngineHost.Print("target " + s.name + (s.GetComponentInChildren<HitId>()._IsYourSolider ? " (own)" : "") + ": " + F(lBody.x) + " " + F(lBody.y)
-				+ " head " + F(lHead.x) + " " + F(lHead.y) + " " + s.GetComponent<Animation>().clipName);
+				+ (lHead != null ? " head " + F(lCamera.WorldToViewportPoint(lHead.position).x) + " " + F(lCamera.WorldToViewportPoint(lHead.position).y) : "")
+				+ " " + s.GetComponent<Animation>().clipName
+				+ (Vector3.Dot(s.transform.forward, (h._PlayerControl.transform.position - s.transform.position).normalized) > 0.999f ? " facing you" : ""));
 		}
 		foreach (Transform t in h._GUIGamePlay.GetComponentsInChildren<GUIItemButton>().Select(b => b.transform).Concat(h._GUIGamePlay.GetComponentsInChildren<GUISlider>().Select(s => s.transform)))
 		{

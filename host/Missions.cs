@@ -413,7 +413,7 @@ public static class Missions
 
 	/// A shootout: two own soldiers (NavTargetShoot, with a health bar that follows them, HealthHandler,
 	/// and a tag, SoldierTag) trade fire with the enemies' riflemen (NavTargetShoot), runners
-	/// (TargetShoot) and a squad moving up (Navigation, NavigationHandler). Each enemy rifle shot
+	/// (TargetShoot) and a squad moving up by stages (Navigation, NavigationHandler). Each enemy rifle shot
 	/// costs an own soldier's health; when both have fallen, the mission fails.
 	static void Troops(Mission m, LevelImplementation pLevel)
 	{
@@ -449,9 +449,12 @@ public static class Missions
 			}
 		}
 		NavigationHandler h = Build.Node("Squad", t, typeof(NavigationHandler)).GetComponent<NavigationHandler>();
-		Transform[] lTo = { Points("SquadStart", t, lSquad.Select((n, i) => new Vector3(26 + i * 3, 0, 85)).ToArray()), Points("SquadUp", t, new Vector3(14, 0, 68)) };
+		Transform[] lTo = { Points("SquadStart", t, lSquad.Select((n, i) => new Vector3(26 + i * 3, 0, 85)).ToArray()),
+			Points("SquadUp", t, lSquad.Select((n, i) => new Vector3(14 + i * 3, 0, 72)).ToArray()), Points("SquadFront", t, lSquad.Select((n, i) => new Vector3(2 + i * 3, 0, 66)).ToArray()) };
+		GameObject lFire = Build.Node("SquadFire", t);
+		lFire.SetActive(false);
 		foreach (var (f, v) in new (string, object)[] { ("mTeam1", lSquad.ToArray()), ("mTeam2", new Navigation[0]), ("mTeam1Destination", lTo), ("mTeam2Destination", new Transform[0]),
-			("_FireParticles", new GameObject[0]), ("mTeam1Delay", new float[0]), ("mTeam2Delay", new float[0]), ("_Handler", Levels(pLevel)._Handler) })
+			("_FireParticles", new[] { lFire }), ("mTeam1Delay", new[] { 0f, 3f, 0f }), ("mTeam2Delay", new float[0]), ("_Handler", Levels(pLevel)._Handler) })
 			Build.Set(h, f, v);
 		Build.Set(pLevel, "_NavEnemyMovement", new NavEnemyMovement[0]);
 	}

@@ -244,6 +244,7 @@ public class EventHandler : MonoBehaviour
 		_IsKilledFriendly = false;
 		miPlayerDeadCount = 0;
 		_Handler._ShootHandler.enemieskilled = 0;
+		_Handler._ShootHandler.miShootCount = 0;
 		_IsGameOver = false;
 		_IsCharacterDead = false;
 	}

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -82,10 +83,18 @@ public class Navigation : MonoBehaviour {
 
 				if( _IsCaptin ) {
 					mAnimationState.SetAnimationState( 10 );
+					StartCoroutine( MoveUp( FindObjectOfType<NavigationHandler>() ) );
 				} else {
 					mAnimationState.SetAnimationState( 4 );
 				}
 			}
 		}
+	}
+
+	// The members move up to the captain's destination; after its delay he heads for the next.
+	IEnumerator MoveUp( NavigationHandler pHandler ) {
+		pHandler.SetToDestination( _TeamId, _DestinationId );
+		yield return new WaitForSeconds( pHandler.GetDelay( _TeamId, _DestinationId ) );
+		pHandler.SetDestinationToCaptan( _TeamId, _DestinationId + 1 );
 	}
 }

@@ -21,7 +21,7 @@ public class ShootHandler : MonoBehaviour
     [SerializeField]
     private int miTotalHeadShots;
     
-    private int miShootCount;
+    public int miShootCount;
     private int miGunDamage;
     private Vector2 mvVeiwpointTotargetShoot = new Vector3(.5f, .5f);
     private Vector2 mvTargetCenterPoint = new Vector3(.5f, .5f);

@@ -95,7 +95,7 @@ public class GameplayTests
 		Assert.Contains("text BulletCount: 1\n", s[0]);
 		Assert.Contains("pitch 9.50\n", s[0]);
 		Assert.Contains("hit marker", s[0]);
-		Assert.Matches("target Enemy1: .* Hide\n", s[0]);
+		Assert.Matches("target Enemy1: .* Hide( facing you)?\n", s[0]);
 		Assert.Contains("text BulletCount: 0\n", s[1]);
 		Assert.Contains("sound: GunReload", lOut);
 		Assert.Contains("text BulletCount: 2\n", s[2]);

@@ -27,7 +27,7 @@ public class MissionKindsTests
 	}
 
 	/// Shoots pTarget as a person would: a still one once aimed at, a moving one by holding the
-	/// crosshair on his way ahead and firing as he comes into it.
+	/// crosshair on his way ahead and firing as he comes into it (one who stops short is aimed at anew).
 	internal static string Shoot(string pTarget)
 	{
 		GameplayTests.Aim(pTarget);
@@ -39,9 +39,19 @@ public class MissionKindsTests
 		{
 			Drag(b, q[0] + vx * 4, q[1] + vy * 4);
 			bool lAlongX = Math.Abs(vx) > Math.Abs(vy);
+			int lFrames = 0;
+			float[] l = q;
 			for (float[] r = At(GameplayTests.Show(), pTarget); lAlongX ? (r[0] - 0.5) * vx < 0 : (r[1] - 0.5) * vy < 0; r = At(GameplayTests.Show(), pTarget))
 			{
 				Run("wait 0.016");
+				if (++lFrames % 30 == 0)
+				{
+					if (l[0] == r[0] && l[1] == r[1])
+					{
+						return Shoot(pTarget);
+					}
+					l = r;
+				}
 			}
 		}
 		return Run("click Shoot", "wait 1.6");
@@ -96,9 +106,8 @@ public class MissionKindsTests
 		Assert.Contains("kills: 1/3", lOut);
 		Lost(lOut);
 		GameplayTests.Mission(4);
-		Shoot("Enemy1");
-		Transform lGunner = GameObject.Find("Enemy3").transform;
-		Assert.True(Vector3.Dot(lGunner.forward, (GameObject.Find("Player").transform.position - lGunner.position).normalized) > 0.999f);
+		GameplayTests.Aim("Enemy1");
+		Assert.Matches("target Enemy3: .* facing you\n", Run("click Shoot", "show"));
 		Won("Enemy2", "Enemy3");
 		lOut = GameplayTests.Mission(3, "", "wait 10", "show");
 		Assert.Contains("log: SetTargetAttack__", lOut);
@@ -106,6 +115,12 @@ public class MissionKindsTests
 		Lost(Run("wait 5", "show"));
 		GameplayTests.Mission(3);
 		Won("Enemy2", "Enemy1");
+		Run("click Next", "wait 1", "click OK", "wait 0.5");
+		GameplayTests.Aim("Enemy1");
+		Assert.Matches("target Enemy3: .* facing you\n", Run("click Shoot", "show"));
+		GameplayTests.Mission(3);
+		Lost(Shoot("Civilian1 (own)") + Run("wait 1", "show"));
+		Assert.Contains("text TitleFailed: MISSION FAILED", GameplayTests.Show());
 	}
 
 	[Fact]
@@ -137,5 +152,8 @@ public class MissionKindsTests
 		Won("Enemy1", "Enemy2", "Enemy3");
 		GameplayTests.Mission(9);
 		Won("Enemy1", "Enemy2");
+		string[] s = GameplayTests.Mission(50, "", "show", "wait 10", "show", "wait 10").Split("scene: ");
+		Assert.NotEqual(At(s[1], "Enemy6")[0], At(s[2], "Enemy6")[0]);
+		Assert.Empty(EngineHost.Errors);
 	}
 }
