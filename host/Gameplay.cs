@@ -248,11 +248,11 @@ public static partial class Scenes
 		foreach (Component s in h._CityLevelHandler.GetComponentsInChildren<SoldierAnimation>().Where(s => !(bool)lDead.GetValue(s)).Cast<Component>()
 			.Concat(h._CityLevelHandler.GetComponentsInChildren<NavCivilienMovement>().Where(c => !(bool)lCivilianDead.GetValue(c))))
 		{
-			Vector3 lBody = lCamera.WorldToViewportPoint(s.transform.Find("Body").position);
-			Transform lHead = s.transform.Find("Head");
+			Transform lHeadPart = s.transform.Find("Head");
+			Vector3 lBody = lCamera.WorldToViewportPoint(s.transform.Find("Body").position), lHead = lHeadPart != null ? lCamera.WorldToViewportPoint(lHeadPart.position) : lBody;
 			if (lBody.z <= 0 || lBody.x < 0 || lBody.x > 1 || lBody.y < 0 || lBody.y > 1) continue;
 			EngineHost.Print("target " + s.name + (s.GetComponentInChildren<HitId>()._IsYourSolider ? " (own)" : "") + ": " + F(lBody.x) + " " + F(lBody.y)
-				+ (lHead != null ? " head " + F(lCamera.WorldToViewportPoint(lHead.position).x) + " " + F(lCamera.WorldToViewportPoint(lHead.position).y) : "")
+				+ (lHeadPart != null ? " head " + F(lHead.x) + " " + F(lHead.y) : "")
 				+ " " + s.GetComponent<Animation>().clipName
 				+ (Vector3.Dot(s.transform.forward, (h._PlayerControl.transform.position - s.transform.position).normalized) > 0.999f ? " facing you" : ""));
 		}

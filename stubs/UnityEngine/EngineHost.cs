@@ -396,11 +396,6 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					f.SetValue(pTo, Remap(f.GetValue(pFrom), pMap));
 			}
-			if (pFrom is RectTransform r)
-			{
-				RectTransform lTo = (RectTransform)pTo;
-				lTo.anchorMin = r.anchorMin; lTo.anchorMax = r.anchorMax; lTo.pivot = r.pivot; lTo.sizeDelta = r.sizeDelta;
-			}
 			if (pFrom is Behaviour b) ((Behaviour)pTo).enabled = b.enabled;
 		}
 
