@@ -36,11 +36,11 @@ public class BloodEffectOnScreen : MonoBehaviour
 	{
 		mbIsActive = false;
 		mColor.a = 0;
-		if(GetComponent<SpriteRenderer>() != (null))
+		if(_SpriteRenderer != (null))
 		{
 			_SpriteRenderer.color = mColor;
 		}
-		else if(GetComponent<Image>() != (null))
+		else if(_Image != (null))
 		{
 			_Image.color = mColor;
 		}

@@ -21,8 +21,8 @@ public class BulletCount : MonoBehaviour
 
 		if(PlayerPrefs.GetInt("GunSelected") == 1)
 		{
-			// Replaces any inspector array with empty slots, so icon calls on them would find no
-			// objects; only gun 1 (2 rounds) and 2 (5 rounds) are handled.
+			// Sized for the selected gun, 1 (2 rounds) or 2 (5 rounds); GUIGamePlay.SelectGun fills
+			// the slots with the ammo button's icons.
 			_Bullets = new GameObject[2];
 		}
 		else if(PlayerPrefs.GetInt("GunSelected") == 2)

@@ -63,7 +63,7 @@ public class CameraMovement : MonoBehaviour {
 				miFingerId = Input.GetTouch(i).fingerId;
 				mbtouchMove = true;
 			}
-			if(Input.GetTouch(i).phase == TouchPhase.Ended) {
+			if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled) {
 				if(miFingerId == Input.GetTouch(i).fingerId) {
 					mbtouchMove = false;
 				}

@@ -203,8 +203,10 @@ public class EventHandler : MonoBehaviour
 		else
 		{
 			miEnemiesDeadCount++;
-			// The kill text is written without a null check, unlike in SetTotalEnimes.
-			_EnimesKilled.text = miEnemiesDeadCount.ToString();
+			if(_EnimesKilled != null)
+			{
+				_EnimesKilled.text = miEnemiesDeadCount.ToString();
+			}
 			if(miEnemiesDeadCount >= miTotalEnimesLevel)
 			{
 				_Handler._BloodEffectOnScreen.SeActive(false);

@@ -22,6 +22,7 @@ public class GUIGameOver : GUIItemsManager
 	private float _TextalphaYpos = 0.0f;
 	private float _TextInitialPosY;
 	bool _IsStart;
+	int miStartFrames = 1;
     Vector3 _MenuBtnPos, _RetryBtnPos;
     public GUIItemButton _LeftCtrl, _RightCtrl;
     bool isAnyBtnClicked = false;
@@ -462,14 +463,14 @@ public class GUIGameOver : GUIItemsManager
             }
         }
         if (_IsStart) {
-            StartCoroutine(AnimateTexture(0.7f));
-            int i=1;
-            i++;
-            if (i>=30)
+            StartCoroutine("AnimateTexture", 0.7f);
+            miStartFrames++;
+            if (miStartFrames>=30)
             {
+                miStartFrames = 1;
                 _Textalpha = 1.0f;
                 _IsStart = false;
-                StopCoroutine(AnimateTexture(0f));
+                StopCoroutine("AnimateTexture");
                 _EnergyAnimText.gameObject.SetActive(false);
                 Vector3 temppos = _EnergyAnimText.rectTransform.anchoredPosition3D;
                 temppos.y = _TextInitialPosY;

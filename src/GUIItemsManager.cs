@@ -127,8 +127,7 @@ public class GUIItemsManager : MonoBehaviour
 
     public void SetAnimationStateWithType(eAnimatedStateType pType)
     {
-        // The stored state is always PTPreEnter here, whatever type is passed.
-        meAnimationState = eAnimatedStateType.PTPreEnter;
+        meAnimationState = pType;
 
         for (int i = 0; i < transform.childCount; i++)
         {

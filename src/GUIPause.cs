@@ -92,6 +92,7 @@ public class GUIPause : GUIItemsManager
 		
 		
 		Objective.text = LevelHandler._Instance._Objectives[int.Parse(_MissionNo.text) - 1];
+		_TextMissionRewards.text = ((LevelHandler._Instance._Rewards[int.Parse(_MissionNo.text) - 1]) * 100).ToString() + " COINS";
 
         if(PlayerPrefs.GetInt("TutorialSegements") <= 2)
         {

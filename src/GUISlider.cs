@@ -139,7 +139,7 @@ public class GUISlider : MonoBehaviour
                         }
                     }
                     break;
-                // Canceled touches are not handled, so a canceled grab stays held.
+                case TouchPhase.Canceled:
                 case TouchPhase.Ended:
                     if (mbIsButtonDown)
                     {

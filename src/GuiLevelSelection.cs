@@ -114,7 +114,7 @@ public class GuiLevelSelection : GUIItemsManager
 					SetLevelActive("IraqFlats",miClickedMission - maxLevelsIn1);
 					PlayerPrefs.SetInt("EnvironmentSelected", 1);
 				}
-				PlayerPrefs.SetInt("CurrentLevel", miClickedMission);
+				PlayerPrefs.SetInt("CurrentLevel", miSelectedLevel);
 
 				PlayerPrefs.SetFloat("CameraPosX",mvCamerePos.x);
 

@@ -762,13 +762,13 @@ using System.Collections.Generic;
             }
             if(_IsStart)
             {
-                StartCoroutine(AnimateTexture(0.7f));
+                StartCoroutine("AnimateTexture", 0.7f);
             }
             if (_Textalpha <= 0.3 && _IsStart)
             {
                 _Textalpha = 1f;
                 _IsStart = false;
-                StopCoroutine(AnimateTexture(0));
+                StopCoroutine("AnimateTexture");
                 _EnergyAnimText.gameObject.SetActive(false);
                 Vector3 temppos = _EnergyAnimText.rectTransform.anchoredPosition3D;
                 temppos.y = _TextInitialPosY;

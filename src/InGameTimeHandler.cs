@@ -47,7 +47,8 @@ public class InGameTimeHandler : MonoBehaviour
                 else if (DateTime.Now > getEnergyTime() && PlayerPrefs.GetInt("Energy") < 5)
                 {
                     // One energy point is added per elapsed five-minute period, and open energy
-                    // screens are refreshed before the next refill time is set.
+                    // screens are refreshed; the next refill time is five minutes after this one, so
+                    // periods that passed while away each add theirs in the frames that follow.
                     PlayerPrefs.SetInt("Energy", PlayerPrefs.GetInt("Energy") + 1);
 
 
@@ -64,7 +65,7 @@ public class InGameTimeHandler : MonoBehaviour
                         GUIPause.instance.CheckEnergyPage();
                     }
 
-                    setEnergyTime();
+                    PlayerPrefs.SetString("EnergyTime", getEnergyTime().AddMinutes(5).ToString());
                 }
             }
             else

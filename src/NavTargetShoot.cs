@@ -77,7 +77,7 @@ public class NavTargetShoot : MonoBehaviour {
 
 		if (pState) {
 			mbIsMove = false;
-			mAgent.Resume();
+			mAgent.Stop();
 		}
 	}
 

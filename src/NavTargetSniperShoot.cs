@@ -69,7 +69,7 @@ public class NavTargetSniperShoot : MonoBehaviour {
 
 		mbIsDead = pState;
 		if (mbIsDead) {
-			mAgent.Resume();
+			mAgent.Stop();
 		}
 	}
 
@@ -130,6 +130,7 @@ public class NavTargetSniperShoot : MonoBehaviour {
 		mbIsAlert = true;
 		// Each call doubles speed again, so two calls give 4x.
 		mAgent.speed *= 2;
+		CancelInvoke ("SetNextTarget");
 		SetNextTarget ();
 	}
 

@@ -294,7 +294,7 @@ public class PlayerControl : MonoBehaviour
 						}
 					}
                 } 
-				else if (Input.GetTouch(i).phase == TouchPhase.Ended) 
+				else if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled) 
 				{
 					if (miFingerId == Input.GetTouch(i).fingerId) 
 					{
@@ -467,6 +467,9 @@ public class PlayerControl : MonoBehaviour
 														Time.fixedDeltaTime * (0.00001f));
 
         ClampAngle();
+        // A clamped view takes the offsets back to the limit, so a drag back turns it at once.
+        mfXOffSet += Mathf.DeltaAngle(mtTrans.localEulerAngles.x, mvEulerAngle.x);
+        mfYOffSet += Mathf.DeltaAngle(mtTrans.localEulerAngles.y, mvEulerAngle.y);
         mvEulerAngle.z = 0;
 		mtTrans.localEulerAngles = mvEulerAngle;
     }

@@ -141,18 +141,20 @@ public class ShootHandler : MonoBehaviour
      _Handler._InFiltrateHandler.SetAlertEnemies();
  }
 
-// Any collider with HitId counts toward enemieskilled, including friendlies and civilians.
+// Only a living enemy soldier counts toward enemieskilled and the head shots, not a friendly, a
+// civilian or a body hit again.
 if(hit.collider.GetComponent<HitId>())
 {
 
 gObj = hit.collider.transform.gameObject;
+bool lIsLivingEnemy = !hit.collider.GetComponent<HitId>()._IsYourSolider && hit.collider.GetComponent<HitId>()._Animation != null && !hit.collider.GetComponent<HitId>()._Animation.GetIsDead();
 //checking for head shot
-                mbIsHeadShot = hit.collider.GetComponent<HitId>().GetHitPlace() == eHitPlace.Head ? true : false;
-                enemieskilled++;
+                mbIsHeadShot = lIsLivingEnemy && hit.collider.GetComponent<HitId>().GetHitPlace() == eHitPlace.Head ? true : false;
+                if (lIsLivingEnemy) enemieskilled++;
                 if (_Handler._GUITutorial != null) _Handler._GUITutorial.SetTutorial(4);
 				// The shot that reaches the level's enemy total starts the slow-motion bullet
 				// effect.
-				if(enemieskilled >= _Handler._EventHandler.miTotalEnimesLevel)
+				if(lIsLivingEnemy && enemieskilled >= _Handler._EventHandler.miTotalEnimesLevel)
 					{
 						mbIsBulletEffectOn = true;
 					}
@@ -231,8 +233,8 @@ gObj = hit.collider.transform.gameObject;
                         if (_Handler._CityLevelHandler != null)
 							{
 								_Handler._CityLevelHandler.SetAlertEnemies();
+								_Handler._CityLevelHandler._CurrentLevelImplementation.SetAlertAudioPlayer();
 							}
-						_Handler._CityLevelHandler._CurrentLevelImplementation.SetAlertAudioPlayer();
 						GameObject pObj = Instantiate(_BulletDustEffect, hit.point, transform.rotation) as GameObject;
 						
                     }

@@ -47,6 +47,11 @@ public class SoldierAnimation : MonoBehaviour
 		}
 	}
 
+	public bool GetIsDead()
+	{
+		return mbIsDead;
+	}
+
 	public void SetOnHitByPlayer(int pDamage)
 	{
 		miHealth -= pDamage;

@@ -42,7 +42,7 @@ public class SoundHandler : MonoBehaviour
 	/// </summary>
 	public void CheckSoundMute()
 	{
-		if (PlayerPrefs.GetInt("Music") == 0)
+		if (PlayerPrefs.GetInt("Music", 1) == 0)
 		{
 			SetMute(1, true);
 		}
@@ -51,7 +51,7 @@ public class SoundHandler : MonoBehaviour
 			SetMute(1, false);
 		}
 		
-		if (PlayerPrefs.GetInt("SFX") == 0)
+		if (PlayerPrefs.GetInt("SFX", 1) == 0)
 		{
 			SetMute(2, true);
 		}

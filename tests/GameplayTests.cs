@@ -76,13 +76,17 @@ public class GameplayTests
 	{
 		string lOut = Mission(1, "int Controls = 1", "touch 1 began 1204 210", "touch 1 moved 1204 360", "wait 0.5", "show",
 			"touch 0 began 640 360", "touch 0 moved 600 360", "wait 0.5", "show", "touch 0 ended 600 360", "touch 1 moved 1204 60", "touch 1 ended 1204 60",
-			"wait 0.5", "touch 0 began 640 360", "touch 0 moved 3640 -2640", "wait 1.5", "touch 0 ended 3640 -2640", "show");
+			"wait 0.5", "touch 0 began 640 360", "touch 0 moved 3640 -2640", "wait 1.5", "touch 0 ended 3640 -2640", "show",
+			"touch 0 began 640 360", "touch 0 moved 540 360", "wait 1", "touch 0 ended 540 360", "show",
+			"touch 1 began 1204 210", "touch 1 canceled 1204 210", "touch 2 began 1204 210", "touch 2 moved 1204 360", "wait 0.5", "show");
 		string[] s = lOut.Split("scene: ").Skip(1).ToArray();
 		Assert.Contains("aim: FOV 7.0, yaw 0.00, pitch 10.00, scope\n", s[0]);
 		Assert.Contains("control Slider: 1204 360", s[0]);
 		Assert.Contains("control LeftArrow: 910 130", s[0]);
 		Assert.Contains("aim: FOV 7.0, yaw -0.11, pitch 10.00, scope\n", s[1]);
 		Assert.Contains("aim: FOV 40.0, yaw 50.00, pitch 50.00\n", s[2]);
+		Assert.Contains("aim: FOV 40.0, yaw 48.0", s[3]);
+		Assert.Contains("aim: FOV 7.0, ", s[4]);
 		Assert.Contains("sound: zoomLens", lOut);
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -114,8 +118,10 @@ public class GameplayTests
 		Assert.Contains("text EnemiesKilled: 1\n", Play.LastShow(lOut));
 		Assert.Matches("kills: 1/3, head shots: [1-9]", lOut);
 		Assert.Contains("sound: Sniper radio commands-Good kill", lOut);
+		lOut = Run("touch 0 began 640 360", "touch 0 moved 641 360", "wait 1", "touch 0 ended 641 360", "click Shoot", "wait 2", "show");
+		Assert.Contains("kills: 1/3, head shots: 1\n", lOut);
 		Aim("Enemy2");
-		Run("click Shoot", "wait 2");
+		Assert.DoesNotContain("bullet time", Run("click Shoot", "show", "wait 2"));
 		Aim("Enemy3");
 		lOut = Run("click Shoot", "show", "wait 1.1", "show", "wait 1.5", "show", "wait 1.5", "show");
 		string[] s = lOut.Split("scene: ").Skip(1).ToArray();

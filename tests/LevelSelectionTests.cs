@@ -86,8 +86,8 @@ public class LevelSelectionTests
 		Assert.Equal(5, PlayerPrefs.GetInt("Energy"));
 		Assert.Equal(0, PlayerPrefs.GetInt("EarnedCoins"));
 
-		Assert.Contains("energy: 4", Run(Saved(3, 0, -1), "show"));
-		Assert.True(LevelHandler._Instance.GetEnergyTime() > DateTime.Now.AddMinutes(4));
+		Assert.Contains("energy: 4", Run(Saved(1, 0, -12), "wait 0.1", "show"));
+		Assert.InRange((LevelHandler._Instance.GetEnergyTime() - DateTime.Now).TotalMinutes, 2.9, 3);
 	}
 
 	[Fact]
@@ -167,6 +167,9 @@ public class LevelSelectionTests
 		lOut = Run(Saved(5, 0, 5, "int Music = 0", "int SFX = 0"), "click Coin");
 		Assert.Contains("sound stops: SniperTune", lOut);
 		Assert.DoesNotContain("ButtonClick", lOut);
+		lOut = Play.Run("BrokenCity", "", "click Play");
+		Assert.DoesNotContain("sound stops", lOut);
+		Assert.Contains("sound: ButtonClick", lOut);
 	}
 
 	[Fact]

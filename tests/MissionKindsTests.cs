@@ -68,6 +68,21 @@ public class MissionKindsTests
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	/// Kills pTarget as a hit does once he is on his way (clip pClip): his body stays where he fell.
+	static void KilledOnHisWay(string pTarget, string pClip)
+	{
+		for (int i = 0; !System.Text.RegularExpressions.Regex.IsMatch(GameplayTests.Show(), "target " + pTarget + ": [^\n]* " + pClip); i++)
+		{
+			Assert.True(i < 600);
+			Run("wait 0.05");
+		}
+		Transform t = GameObject.Find(pTarget).transform;
+		t.GetComponent<SoldierAnimation>().SetOnHitByPlayer(100);
+		Vector3 lAt = t.position;
+		Run("wait 2");
+		Assert.Equal(lAt, t.position);
+	}
+
 	static void Lost(string pOut)
 	{
 		Assert.Contains("screen: GUIGameOverCanvas", Play.LastShow(pOut));
@@ -154,6 +169,10 @@ public class MissionKindsTests
 		Won("Enemy1", "Enemy2");
 		string[] s = GameplayTests.Mission(50, "", "show", "wait 10", "show", "wait 10").Split("scene: ");
 		Assert.NotEqual(At(s[1], "Enemy6")[0], At(s[2], "Enemy6")[0]);
+		GameplayTests.Mission(50);
+		KilledOnHisWay("Enemy1", "Run");
+		GameplayTests.Mission(9);
+		KilledOnHisWay("Enemy1", "Walk");
 		Assert.Empty(EngineHost.Errors);
 	}
 }

@@ -21,6 +21,10 @@ public class OtherScreensTests
 		Assert.Equal(3, LevelHandler._Instance.GetLevel());
 		Assert.Equal(1, PlayerPrefs.GetInt("EnvironmentSelected"));
 		Assert.Empty(EngineHost.Errors);
+
+		Play.Run("ClassicLevelSelection", Prefs, "click 31", "click Enter", "quit");
+		Assert.Contains("selected: 31\n", Play.Run("ClassicLevelSelection", System.IO.File.ReadAllText(PlayerPrefs.Path), "show"));
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]

@@ -86,12 +86,14 @@ public class PauseGameOverTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Level51"));
 		Assert.False(PlayerPrefs.HasKey("Level79"));
 
-		o = Play.Run("LevelSelection", Prefs(2, 800, 28), Mission(28, "wait 31", "show", "click Retry", "wait 1", "show", "click OK", "wait 31", "click Menu", "wait 1", "show"));
+		o = Play.Run("LevelSelection", Prefs(2, 800, 28), Mission(28, "wait 31", "show", "click Retry", "wait 1", "show", "click OK", "wait 31", "show", "click Menu", "wait 1", "show"));
 		s = Shows(o);
 		Assert.Contains("text MissionNo: 28\ntext Objective: TRUCK IS CARRYING AN IMPORTANT INTEL. TERRORIST ARE TRYING TO DESTROY IT. PROTECT THE TRUCK  IN 30 SECONDS\nbutton Retry\nbutton Menu\ntext TitleFailed: MISSION FAILED", s[0]);
 		Assert.DoesNotContain("button Next", s[0]);
 		Assert.Contains("text MissionNo: MISSION 28", s[1]);
-		Assert.StartsWith("LevelSelection", s[2]);
+		Assert.Contains("text TitleFailed: MISSION FAILED", s[2]);
+		Assert.DoesNotContain("EnergyAnimText", s[2]);
+		Assert.StartsWith("LevelSelection", s[3]);
 		Assert.Equal(0, PlayerPrefs.GetInt("Energy"));
 		Assert.False(PlayerPrefs.HasKey("Level29"));
 		Assert.Equal(800, PlayerPrefs.GetInt("EarnedCoins"));

@@ -235,7 +235,7 @@ namespace UnityEngine.UI.Extensions
 
             mStartPosition = mScreensContainer.localPosition;
 
-            int swipeOffset = (int)ScrollValue() * _Pages;
+            int swipeOffset = (int)(ScrollValue() * _Pages);
             if (CurrentPage != swipeOffset)
                 CurrentPage = swipeOffset;
         }
