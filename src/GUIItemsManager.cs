@@ -113,8 +113,8 @@ public class GUIItemsManager : MonoBehaviour
 			}
 		}
 
-        // Reset after the loop rather than before it, so a callback raised during the loop is lost
-        // and the count can fall short.
+        // Reset after the loop: a child calls back later, from its GUIAnimator's Update, never
+        // during the loop.
         miCallBacks = 0;
 		
 		// With no animated children nothing would ever call back, so completion fires at once;
