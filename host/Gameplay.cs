@@ -243,9 +243,8 @@ public static partial class Scenes
 		Vector3 lAngles = h._PlayerControl.transform.localEulerAngles;
 		EngineHost.Print("aim: FOV " + F(lCamera.fieldOfView, "0.0") + ", yaw " + F(Signed(lAngles.y), "0.00") + ", pitch " + F(Signed(lAngles.x), "0.00")
 			+ (h._GUIGamePlay._TargetAim.activeInHierarchy ? ", scope" : ""));
-		FieldInfo lDead = typeof(SoldierAnimation).GetField("mbIsDead", BindingFlags.Instance | BindingFlags.NonPublic);
 		FieldInfo lCivilianDead = typeof(NavCivilienMovement).GetField("mbIsDead", BindingFlags.Instance | BindingFlags.NonPublic);
-		foreach (Component s in h._CityLevelHandler.GetComponentsInChildren<SoldierAnimation>().Where(s => !(bool)lDead.GetValue(s)).Cast<Component>()
+		foreach (Component s in h._CityLevelHandler.GetComponentsInChildren<SoldierAnimation>().Where(s => !s.GetIsDead()).Cast<Component>()
 			.Concat(h._CityLevelHandler.GetComponentsInChildren<NavCivilienMovement>().Where(c => !(bool)lCivilianDead.GetValue(c))))
 		{
 			Transform lHeadPart = s.transform.Find("Head");

@@ -147,7 +147,8 @@ if(hit.collider.GetComponent<HitId>())
 {
 
 gObj = hit.collider.transform.gameObject;
-bool lIsLivingEnemy = !hit.collider.GetComponent<HitId>()._IsYourSolider && hit.collider.GetComponent<HitId>()._Animation != null && !hit.collider.GetComponent<HitId>()._Animation.GetIsDead();
+HitId lHitId = hit.collider.GetComponent<HitId>();
+bool lIsLivingEnemy = !lHitId._IsYourSolider && lHitId._Animation != null && !lHitId._Animation.GetIsDead();
 //checking for head shot
                 mbIsHeadShot = lIsLivingEnemy && hit.collider.GetComponent<HitId>().GetHitPlace() == eHitPlace.Head ? true : false;
                 if (lIsLivingEnemy) enemieskilled++;
